@@ -24,12 +24,12 @@ public class EnemyControl : MonoBehaviour {
 		
 	}
 
-	void OnCollisionEnter2D(Collider2D other) {
+	void OnCollisionEnter2D(Collision2D other) {
 		
 		if (other.gameObject.CompareTag ("Wall")) {
 			// h is the x offset divided by the wall width, so an offset of 0.5 on width 1 gives
 			// 0.5. The new y is always positive.
-			float h = hitFactor (transform.position, other.gameObject.transform.position, other.bounds.size.x);
+			float h = hitFactor (transform.position, other.gameObject.transform.position, other.collider.bounds.size.x);
 			direction = new Vector2 (h, 1.0f).normalized;
 
 			rb2d.velocity = direction * speed;

@@ -175,4 +175,19 @@ public class GameTests {
 		Engine.Contact ("OnTriggerExit2D", enemy, player);
 		Assert.True (control.enabled);
 	}
+
+	[Fact]
+	public void EnemyBouncesOffAWallByWhereItHits () {
+		Load ("LevelScene");
+		var enemy = Enemy ();
+		var body = enemy.GetComponent<Rigidbody2D> ();
+		var velocity = body.velocity;
+		Engine.Contact ("OnCollisionEnter2D", enemy, GameObject.FindGameObjectWithTag ("PickUp"));
+		Assert.Equal (velocity, body.velocity);
+		// The enemy at x 3 hits the wall at x 0 of width 10.
+		Engine.Contact ("OnCollisionEnter2D", enemy, GameObject.FindGameObjectWithTag ("Wall"));
+		velocity = new Vector2 (0.3f, 1f).normalized * 100f;
+		Assert.Equal (velocity.x, body.velocity.x, 3);
+		Assert.Equal (velocity.y, body.velocity.y, 3);
+	}
 }

@@ -23,24 +23,26 @@ public static class Host {
 		Input.axes ["Horizontal"] = 0f;
 		System.Console.WriteLine ("(player at x = " + player.transform.position.x + ")");
 		for (int round = 0; round < 3; round++) {
-			foreach (var pickUp in GameObject.FindGameObjectsWithTag ("PickUp")) {
-				Engine.Contact ("OnTriggerEnter2D", player, pickUp);
-			}
+			TouchPickUps (player);
 			Frame ();
 		}
 		Object.FindObjectOfType<GoToMenu> ().OpenScene ();
 		Object.FindObjectOfType<InfiniteMode> ().LoadCrazy ();
 		Frame ();
 		player = GameObject.FindGameObjectWithTag ("Player");
-		foreach (var pickUp in GameObject.FindGameObjectsWithTag ("PickUp")) {
-			Engine.Contact ("OnTriggerEnter2D", player, pickUp);
-		}
+		TouchPickUps (player);
 		Engine.Contact ("OnTriggerEnter2D", Object.FindObjectOfType<EnemyAttackCS> ().gameObject, player);
 		while (player.GetComponent<PlayerHealthCS> ().currentHealth > 0) {
 			Frame ();
 		}
 		Object.FindObjectOfType<GoToMenu> ().OpenScene ();
 		Object.FindObjectOfType<QuitGame> ().OnClick ();
+	}
+
+	static void TouchPickUps (GameObject player) {
+		foreach (var pickUp in GameObject.FindGameObjectsWithTag ("PickUp")) {
+			Engine.Contact ("OnTriggerEnter2D", player, pickUp);
+		}
 	}
 
 	// Starts the game as a built player does: a fresh engine, then the first scene.
@@ -74,6 +76,10 @@ public static class Host {
 		player.AddComponent<Collider2D> ();
 		var enemy = new GameObject { layer = 9 };
 		enemy.transform.position = new Vector3 (3f, 3f, 0f);
+		enemy.AddComponent<Rigidbody2D> ();
+		enemy.AddComponent<AudioSource> ();
+		enemy.AddComponent<Collider2D> ();
+		enemy.AddComponent<EnemyControl> ();
 		var slider = new GameObject ().AddComponent<Slider> ();
 		var image = new GameObject ().AddComponent<Image> ();
 		if (scene.name == "LevelScene") {
@@ -93,6 +99,7 @@ public static class Host {
 			health.loseText = Label ("YOU LOSE").gameObject;
 			health.loseText.SetActive (false);
 			health.loseAudio = new GameObject ().AddComponent<AudioSource> ();
+			enemy.AddComponent<EnemyAttack> ();
 		} else {
 			var control = player.AddComponent<PlayerControlCS> ();
 			control.speed = 10f;
@@ -104,18 +111,10 @@ public static class Host {
 			health.damageImage = image;
 			health.healthText = Label ("");
 			health.gameOver = Label ("");
+			enemy.AddComponent<EnemyAttackCS> ();
 		}
 		for (int i = 0; i < 44; i++) {
 			new GameObject { tag = "PickUp" }.AddComponent<Collider2D> ();
-		}
-		enemy.AddComponent<Rigidbody2D> ();
-		enemy.AddComponent<AudioSource> ();
-		enemy.AddComponent<Collider2D> ();
-		enemy.AddComponent<EnemyControl> ();
-		if (scene.name == "LevelScene") {
-			enemy.AddComponent<EnemyAttack> ();
-		} else {
-			enemy.AddComponent<EnemyAttackCS> ();
 		}
 		Wall (0f, 5f, 10f, 1f);
 		Wall (0f, -5f, 10f, 1f);

@@ -246,6 +246,7 @@ namespace UnityEngine {
 				Send (behaviour, "Start");
 			}
 			foreach (var behaviour in Running ()) {
+				// One that an earlier Update of this frame switched off is skipped.
 				if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeSelf) {
 					Send (behaviour, "Update");
 				}

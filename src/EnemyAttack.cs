@@ -10,6 +10,7 @@ public class EnemyAttack : MonoBehaviour {
 	private bool playerInRange;
 	private float timer;
 	private AudioSource audioData;
+	private Vector2 velocity;
 
 	public float timeBetweenAttacks = 0.5f;
 	public int attackDamage = 1;
@@ -26,6 +27,8 @@ public class EnemyAttack : MonoBehaviour {
 			// The enemy stops moving while touching the player, and OnTriggerExit2D turns its
 			// movement back on.
 			GetComponent<EnemyControl> ().enabled = false;
+			velocity = GetComponent<Rigidbody2D> ().velocity;
+			GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 		}
 	}
 
@@ -33,6 +36,7 @@ public class EnemyAttack : MonoBehaviour {
 		if (other.gameObject == player) {
 			playerInRange = false;
 			GetComponent<EnemyControl> ().enabled = true;
+			GetComponent<Rigidbody2D> ().velocity = velocity;
 		}
 	}
 

@@ -10,6 +10,7 @@ public class EnemyAttackCS : MonoBehaviour {
 	bool playerInRange;
 	float timer;
 	AudioSource audioData;
+	Vector2 velocity;
 
 	public float timeBetweenAttacks = 0.5f;
 	public int attackDamage = 1;
@@ -26,6 +27,8 @@ public class EnemyAttackCS : MonoBehaviour {
 			// The enemy freezes in place while touching the player, and leaving the trigger lets
 			// it move again.
 			GetComponent<EnemyControl> ().enabled = false;
+			velocity = GetComponent<Rigidbody2D> ().velocity;
+			GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 		}
 	}
 
@@ -33,6 +36,7 @@ public class EnemyAttackCS : MonoBehaviour {
 		if (other.gameObject == player) {
 			playerInRange = false;
 			GetComponent<EnemyControl> ().enabled = true;
+			GetComponent<Rigidbody2D> ().velocity = velocity;
 		}
 	}
 

@@ -172,8 +172,10 @@ public class GameTests {
 		Assert.True (Physics2D.GetIgnoreLayerCollision (9, 9));
 		Engine.Contact ("OnTriggerEnter2D", enemy, player);
 		Assert.False (control.enabled);
+		Assert.Equal (Vector2.zero, enemy.GetComponent<Rigidbody2D> ().velocity);
 		Engine.Contact ("OnTriggerExit2D", enemy, player);
 		Assert.True (control.enabled);
+		Assert.Equal (velocity, enemy.GetComponent<Rigidbody2D> ().velocity);
 	}
 
 	[Fact]

@@ -21,6 +21,8 @@ namespace UnityEngine {
 			}
 		}
 
+		public static Vector2 zero => new Vector2 (0f, 0f);
+
 		public static Vector2 operator * (Vector2 v, float d) => new Vector2 (v.x * d, v.y * d);
 
 		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);

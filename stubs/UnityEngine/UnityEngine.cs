@@ -17,7 +17,7 @@ namespace UnityEngine {
 		public Vector2 normalized {
 			get {
 				float length = (float) Math.Sqrt (x * x + y * y);
-				return length > 0f ? new Vector2 (x / length, y / length) : new Vector2 (0f, 0f);
+				return length > 0f ? new Vector2 (x / length, y / length) : zero;
 			}
 		}
 

@@ -37,8 +37,8 @@ public class EnemyControl : MonoBehaviour {
 		}
 	}
 
-	float hitFactor(Vector2 ballPos, Vector2 racketPos, float racketWidth) {
-		return (ballPos.x - racketPos.x) / racketWidth;
+	float hitFactor(Vector2 enemyPos, Vector2 wallPos, float wallWidth) {
+		return (enemyPos.x - wallPos.x) / wallWidth;
 	}
 
 }
